@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Numerics;
 using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -14,9 +15,162 @@ namespace PC_Scope
 {
     public partial class Form1 : Form
     {
+        private UsbHidDevice Device;
+        private Form2 frm;
+        private string[] signal_frequency_table = { "50 Hz", "100 Hz", "200 Hz", "500 Hz", "1000 Hz", "2000 Hz", "5000 Hz", "10000 Hz" };
+        // fft_hesap takes every fourth sample of the even slots: index i * 4 reaches 508.
+        private int length = 128;
+        private double df = Math.PI / 180;
+        private double[] THD = new double[4];
+        private double THD_total, sayi3;
+        private int adc1, error_code, selectedIndex, xCoor, yCoor;
+
+        public Form1()
+        {
+            InitializeComponent();
+            frm = new Form2();
+            Device = new UsbHidDevice(1155, 22352);
+            Device.OnConnected += DeviceOnConnected;
+            Device.DataReceived += DeviceDataReceived;
+            Osc_Vars.DeviceConnected = Device.Connect();
+            timer1.Start();
+        }
+
+        private void DeviceOnConnected(object sender, EventArgs e)
+        {
+            Osc_Vars.DataReceiveTimeOut = 0;
+        }
+
+        // Reports arrive on the device's thread; each one is handled on the UI thread.
+        private void DeviceDataReceived(byte[] data)
+        {
+            if (IsHandleCreated) BeginInvoke(new Action(() => handle_report(data)));
+        }
+
+        /// <summary>
+        /// Reports 0..127 carry 16 samples of buffer n/32 at offset (n%32)*16. Report 255 is the
+        /// status that ends a frame: the frame is measured, shown and compared.
+        /// </summary>
+        private void handle_report(byte[] data)
+        {
+            Osc_Vars.DataReceiveTimeOut = 0;
+            if (Osc_Vars.BlockReceive) return;
+            if (data[0] < 128)
+            {
+                int[] buffer = new[] { Osc_Vars.CH1_Val, Osc_Vars.CH2_Val, Osc_Vars.CH21_Val, Osc_Vars.CH22_Val }[data[0] / 32];
+                for (int i = 0; i < 16; i++) buffer[data[0] % 32 * 16 + i] = BitConverter.ToUInt16(data, 1 + 2 * i);
+                return;
+            }
+            if (data[0] != 255) return;
+            Osc_Vars.CH1VoltDiv = data[1];
+            Osc_Vars.CH1Freq = data[2];
+            Osc_Vars.CH1Range = data[3];
+            Osc_Vars.Scan = data[4];
+            Osc_Vars.Dual_Mode = data[5];
+            Array.Copy(data, 6, Osc_Vars.freq_id, 0, 4);
+            Osc_Vars.fps++;
+            bool second = checkBoxDB.Checked || checkBox_DM.Checked;
+            calculate_RLC(0);
+            if (second) calculate_RLC(1);
+            show_values();
+            draw_curve(chart1.Series[0], Osc_Vars.CH1_Val, Osc_Vars.CH2_Val);
+            if (second) draw_curve(chart1.Series[1], Osc_Vars.CH21_Val, Osc_Vars.CH22_Val);
+            if (Osc_Vars.Scan != 0) new[] { radioButtonV1, radioButtonV2, radioButtonV3, radioButtonV4, radioButtonV5 }[Osc_Vars.CH1VoltDiv].Checked = true;
+            if (Osc_Vars.Dual_Mode == 1) checkBox_DM.Checked = true;
+            if (second) compare_points();
+        }
+
+        private void draw_curve(Series series, int[] voltage, int[] current)
+        {
+            series.Points.Clear();
+            for (int i = 0; i < 512; i++) series.Points.AddXY(voltage[i], current[i]);
+        }
+
+        /// <summary>
+        /// Compares the probe (channel 0) with the reference or the second probe (channel 1) by
+        /// their impedance in counts. Five results within 10 % pass, five beyond fail.
+        /// </summary>
+        private void compare_points()
+        {
+            if (Osc_Vars.ch_status[0] != 2 || Osc_Vars.ch_status[1] != 2) return;
+            double difference = Math.Abs(Osc_Vars.Vrms[0] / Osc_Vars.Irms[0] / (Osc_Vars.Vrms[1] / Osc_Vars.Irms[1]) - 1) * 100;
+            labelHar.Text = "Impedance difference : " + string.Format("{0:N1}", difference) + " %";
+            int result = difference <= 10 ? 0 : 1;
+            if (++Osc_Vars.compare_result_count[result] == 5)
+            {
+                panel1.BackColor = result == 0 ? Color.Green : Color.Red;
+                if (result == 0 && checkBoxAT.Checked) Osc_Vars.next_point_flag = 1;
+            }
+        }
+
+        private void Calculate_RMS(byte ch)
+        {
+            Osc_Vars.Vrms[ch] = rms(ch == 0 ? Osc_Vars.CH1_Val : Osc_Vars.CH21_Val);
+            Osc_Vars.Irms[ch] = rms(ch == 0 ? Osc_Vars.CH2_Val : Osc_Vars.CH22_Val);
+        }
+
+        private static double rms(int[] buffer)
+        {
+            return Math.Sqrt(buffer.Average(v => (v - 2048.0) * (v - 2048.0)));
+        }
+
+        /// <summary>
+        /// The phase of the voltage's fundamental less that of the current's, in (-pi, pi]: a
+        /// capacitor, whose current leads, reads -pi/2.
+        /// </summary>
+        private void calculate_phase(byte ch)
+        {
+            double phase = fundamental(ch == 0 ? Osc_Vars.CH1_Val : Osc_Vars.CH21_Val).Phase - fundamental(ch == 0 ? Osc_Vars.CH2_Val : Osc_Vars.CH22_Val).Phase;
+            if (phase > Math.PI) phase -= 2 * Math.PI;
+            else if (phase <= -Math.PI) phase += 2 * Math.PI;
+            Osc_Vars.Phase[ch] = phase;
+        }
+
+        // One period of the test signal spans the 512 samples.
+        private static Complex fundamental(int[] buffer)
+        {
+            Complex sum = 0;
+            for (int n = 0; n < 512; n++) sum += (buffer[n] - 2048) * Complex.FromPolarCoordinates(1, -2 * Math.PI * n / 512);
+            return sum;
+        }
+
+        /// <summary>
+        /// |Z| in kOhm from the RMS values at the board's volt/div and range, split by the phase
+        /// into Res (kOhm) and the reactance, which gives Cap (uF) and End (mH) at the slot's
+        /// frequency.
+        /// </summary>
+        private void RLC_calculation(byte ch)
+        {
+            double volts = new[] { 1.0, 2, 5, 10, 20 }[Osc_Vars.CH1VoltDiv] / 2048 * Osc_Vars.Vrms[ch];
+            double mA = new[] { 0.1, 1, 10 }[Osc_Vars.CH1Range] / 2048 * Osc_Vars.Irms[ch];
+            double z = volts / mA;
+            double f = Convert.ToDouble(signal_frequency_table[Osc_Vars.freq_id[Osc_Vars.CH1Freq]].Split(' ')[0]);
+            double x = z * Math.Sin(Osc_Vars.Phase[ch]);
+            Osc_Vars.Res[ch] = z * Math.Cos(Osc_Vars.Phase[ch]);
+            Osc_Vars.Cap[ch] = -1000 / (2 * Math.PI * f * x);
+            Osc_Vars.End[ch] = 1e6 * x / (2 * Math.PI * f);
+        }
+
+        private void disable_cursor()
+        {
+            Osc_Vars.timer_cursor = 0;
+        }
+
+        // Rebuilds frm's markers from the points left in listView2 (their marker X and Y lines).
+        private void get_points()
+        {
+            frm.clear_point_list();
+            foreach (ListViewItem item in listView2.Items)
+            {
+                string[] lines = item.SubItems[1].Text.Split('\n');
+                frm.add_all_marker(lines[1027], lines[1028]);
+            }
+        }
+
         private void timer1_Tick_1(object sender, EventArgs e)
         {
             Osc_Vars.timer_up++;
+            Osc_Vars.DataReceiveTimeOut++;
             
             // Reconnection runs only after more than eight receive timeouts while the device is
             // disconnected. A new device object is created, and its handlers are attached again
@@ -585,6 +739,7 @@ namespace PC_Scope
                 if (checkBoxScan.Checked) checkBoxScan.Checked = false;
                 if (cbScanF.Checked) cbScanF.Checked = false;
                 groupBox3.Enabled = false;
+                frm.Show();
             }
             else
             {
@@ -714,6 +869,8 @@ namespace PC_Scope
                 Osc_Vars.TestID++;
                 try
                 {
+                    // listView2 is multi-select: the step leaves only the new point selected.
+                    if (Osc_Vars.TestID < listView2.Items.Count) listView2.SelectedItems.Clear();
                     listView2.Items[Osc_Vars.TestID].Selected = true;
                     listView2.Items[Osc_Vars.TestID].EnsureVisible();
 
@@ -746,6 +903,7 @@ namespace PC_Scope
             if (Osc_Vars.TestID >= 1)
             {
                 Osc_Vars.TestID--;
+                listView2.SelectedItems.Clear();
                 listView2.Items[Osc_Vars.TestID].Selected = true;
                 listView2.Items[Osc_Vars.TestID].EnsureVisible();
             }
