@@ -77,10 +77,10 @@ namespace PC_Scope
             this.chart1.Series.Add(new Series { ChartType = SeriesChartType.Point, Color = Color.Red });
             this.chart1.Series.Add(new Series { ChartType = SeriesChartType.Point, Color = Color.Green });
             this.chart1.Series.Add(new Series { ChartType = SeriesChartType.Point, Color = Color.Orange });
-            this.chart1.Series.Add(new Series { ChartType = SeriesChartType.Line, Color = Color.Blue });
-            this.chart1.Series.Add(new Series { ChartType = SeriesChartType.Line, Color = Color.Red });
-            this.chart1.Series.Add(new Series { ChartType = SeriesChartType.Line, Color = Color.Green });
-            this.chart1.Series.Add(new Series { ChartType = SeriesChartType.Line, Color = Color.Orange });
+            this.chart1.Series.Add(new Series { ChartType = SeriesChartType.Point, Color = Color.Blue });
+            this.chart1.Series.Add(new Series { ChartType = SeriesChartType.Point, Color = Color.Red });
+            this.chart1.Series.Add(new Series { ChartType = SeriesChartType.Point, Color = Color.Green });
+            this.chart1.Series.Add(new Series { ChartType = SeriesChartType.Point, Color = Color.Orange });
             this.listView2.Columns.Add("Point", 120);
             this.listView2.Columns.Add("Data", 220);
             this.Controls.AddRange(new Control[] { this.chart1, this.groupBox1, this.groupBox2, this.gBEnF, this.groupBox3, this.checkBoxDB, this.checkBoxDebug, this.labelRes, this.labelRes2, this.labelCap, this.labelCap2, this.labelPh, this.labelPh2, this.label2, this.panel1, this.groupBoxDB, this.textBox2, this.richTextBox1 });

@@ -63,15 +63,18 @@ namespace PC_Scope
 
         private void draw()
         {
+            Bitmap old = marked;
             marked = new Bitmap(photo.Width, photo.Height);
             using (Graphics g = Graphics.FromImage(marked))
+            using (Pen pen = new Pen(Color.Red, 2))
             {
                 g.Clear(Color.White);
                 g.DrawImage(photo, 0, 0, photo.Width, photo.Height);
-                foreach (Point p in markers) g.DrawEllipse(new Pen(Color.Red, 2), p.X - 6, p.Y - 6, 12, 12);
+                foreach (Point p in markers) g.DrawEllipse(pen, p.X - 6, p.Y - 6, 12, 12);
                 g.FillEllipse(Brushes.Lime, current.X - 6, current.Y - 6, 12, 12);
             }
             pictureBox1.Image = marked;
+            old?.Dispose();
         }
 
         private void button1_Click(object sender, EventArgs e)

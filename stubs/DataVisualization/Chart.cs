@@ -1,13 +1,13 @@
 // Stand-in for the Chart control of System.Windows.Forms.DataVisualization, which Mono does not
 // implement and no package serves. Only what PC_Scope uses: series of points drawn in one
-// chart area between the axes' minimum and maximum. Compiled in where the OS is not Windows.
+// chart area between the axes' minimum and maximum, each point a small square. Compiled in where the OS is not Windows.
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Linq;
 
 namespace System.Windows.Forms.DataVisualization.Charting
 {
-    public enum SeriesChartType { Point, Line }
+    public enum SeriesChartType { Point }
 
     public class Axis
     {
@@ -89,10 +89,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     (float)((p.X - x.Minimum) / (x.Maximum - x.Minimum) * (Width - 1)),
                     (float)((y.Maximum - p.Y) / (y.Maximum - y.Minimum) * (Height - 1)))).ToArray();
                 using (Pen pen = new Pen(series.Color))
-                {
-                    if (series.ChartType == SeriesChartType.Line && points.Length > 1) e.Graphics.DrawLines(pen, points);
-                    else foreach (PointF p in points) e.Graphics.DrawRectangle(pen, p.X - 1, p.Y - 1, 2, 2);
-                }
+                    foreach (PointF p in points) e.Graphics.DrawRectangle(pen, p.X - 1, p.Y - 1, 2, 2);
             }
         }
     }
