@@ -1,6 +1,7 @@
 // Stand-in for the Chart control of System.Windows.Forms.DataVisualization, which Mono does not
 // implement and no package serves. Only what PC_Scope uses: series of points drawn in one
-// chart area between the axes' minimum and maximum, each point a small square. Compiled in where the OS is not Windows.
+// chart area between the axes' minimum and maximum, each point a small square. Compiled in
+// where the OS is not Windows.
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Linq;

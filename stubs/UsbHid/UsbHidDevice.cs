@@ -52,12 +52,12 @@ namespace UsbHid
             while (IsDeviceConnected)
             {
                 if (!File.Exists(path)) { IsDeviceConnected = false; return; }
-                foreach (string line in File.ReadAllLines(path).Where(l => l.Trim() != ""))
+                foreach (string line in File.ReadAllLines(path).Select(l => l.Trim()).Where(l => l != ""))
                 {
                     if (!IsDeviceConnected) return;
                     byte[] report = new byte[64];
-                    for (int i = 0; i < line.Trim().Length / 2; i++)
-                        report[i] = Convert.ToByte(line.Trim().Substring(i * 2, 2), 16);
+                    for (int i = 0; i < line.Length / 2; i++)
+                        report[i] = Convert.ToByte(line.Substring(i * 2, 2), 16);
                     DataReceived?.Invoke(report);
                     if (report[0] == 255) Thread.Sleep(100);
                 }
