@@ -173,13 +173,14 @@ namespace PC_Scope
             Osc_Vars.DataReceiveTimeOut++;
             
             // Reconnection runs only after more than eight receive timeouts while the device is
-            // disconnected. A new device object is created, and its handlers are attached again
-            // each time. Otherwise the timer_up counter is reset.
+            // disconnected. The old device object is disconnected, a new one is created, and its
+            // handlers are attached again each time. Otherwise the timer_up counter is reset.
             if (Osc_Vars.DataReceiveTimeOut > 8 && Device.IsDeviceConnected == false)
             {
                 chart1.Series[0].Points.Clear();
                 chart1.Series[1].Points.Clear();
                 Osc_Vars.name_flag = 0;
+                Device.Disconnect();
                 Device = new UsbHidDevice(1155, 22352);
                 if (Device != null)
                 {
@@ -853,8 +854,10 @@ namespace PC_Scope
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBoxHelper.PrepToCenterMessageBoxOnForm(this);
+                MessageBox.Show("The test data could not be saved: " + ex.Message, "Warning!");
             }
         }
 
@@ -911,8 +914,8 @@ namespace PC_Scope
 
         /// <summary>
         /// Loads the selected point's stored samples and settings back into the reference buffers
-        /// and the instrument. Any parse failure leaves the work done so far and is silently
-        /// ignored.
+        /// and the instrument. A parse failure clears the reference buffers and shows a warning; the
+        /// settings already sent stay.
         /// </summary>
         private void show_on_chart()
         {
@@ -972,6 +975,9 @@ namespace PC_Scope
             }
             catch (Exception)
             {
+                Clear_CH2();
+                MessageBoxHelper.PrepToCenterMessageBoxOnForm(this);
+                MessageBox.Show("The action can't be completed because the file is wrong or corrupted. Please close the file and try again!", "Warning!");
             }
         }
         private void groupBox1_Enter(object sender, EventArgs e)

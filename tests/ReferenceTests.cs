@@ -61,7 +61,7 @@ namespace PC_Scope.Tests
         }
 
         [Fact]
-        public void DeleteClearAndSave_KeepListAndMarkersTogether()
+        public void DeleteClearAndSave_KeepListAndMarkersTogether_UnwritablePlaceWarns()
         {
             string saved = Path.Combine(Ui.Dir, "saved.uce");
             File.Delete(saved);
@@ -70,6 +70,9 @@ namespace PC_Scope.Tests
                 ui.Answer(saved);
                 ui.Click("btnSave");
                 Assert.Equal(File.ReadAllLines(TwoPoints), File.ReadAllLines(saved));
+                ui.Answer("/proc/saved.uce");
+                ui.Click("btnSave");
+                Assert.True(ui.Until(() => ui.Boxes.Contains("Warning!")));
                 List(ui).Items[0].Selected = true;
                 ui.Click("btnDelete");
                 Assert.Equal("R2", List(ui).Items.Cast<ListViewItem>().Single().Text);
