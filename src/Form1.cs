@@ -446,12 +446,12 @@ namespace PC_Scope
                 {
                     // This is an exponential filter. The stored value moves 90% of the way toward
                     // the new magnitude on each call, so an old 1.0 and a new 2.0 give 1.9.
-                    Osc_Vars.HormonicsV1[i] = (FreqSpectrumF[i] - Osc_Vars.HormonicsV1[i]) * 0.9f + Osc_Vars.HormonicsV1[i];
+                    Osc_Vars.HarmonicsV1[i] = (FreqSpectrumF[i] - Osc_Vars.HarmonicsV1[i]) * 0.9f + Osc_Vars.HarmonicsV1[i];
                     // Bin 1 is left out of the sum because it is the divisor below. Every other
                     // bin, bin 0 included, adds its squared magnitude.
-                    if (i != 1) THD_total += (Osc_Vars.HormonicsV1[i]) * (Osc_Vars.HormonicsV1[i]);
+                    if (i != 1) THD_total += (Osc_Vars.HarmonicsV1[i]) * (Osc_Vars.HarmonicsV1[i]);
                     // Debug trace. The X value is the bin index times 128.
-                    if (checkBoxDebug.Checked) chart1.Series[4].Points.AddXY(i * 128, Osc_Vars.HormonicsV1[i]);
+                    if (checkBoxDebug.Checked) chart1.Series[4].Points.AddXY(i * 128, Osc_Vars.HarmonicsV1[i]);
                 }
                 error_code = 1006;
                 sayi3 = Math.Sqrt(THD_total);
@@ -461,7 +461,7 @@ namespace PC_Scope
                 // The result is a percentage: sqrt(sum of squares) * 100 / bin 1. Here the
                 // division is skipped when bin 1 is zero. The other channels avoid the zero divide
                 // by adding 1e-8 instead.
-                if (Osc_Vars.HormonicsV1[1] != 0) Osc_Vars.THD[ch] = THD[ch] / Osc_Vars.HormonicsV1[1];
+                if (Osc_Vars.HarmonicsV1[1] != 0) Osc_Vars.THD[ch] = THD[ch] / Osc_Vars.HarmonicsV1[1];
                 error_code = 1007;
             }
             else if (ch == 1)
@@ -469,15 +469,15 @@ namespace PC_Scope
                 if (checkBoxDebug.Checked) chart1.Series[5].Points.Clear();
                 for (i = 0; i < length / 4; i++)
                 {
-                    Osc_Vars.HormonicsI1[i] = (FreqSpectrumF[i] - Osc_Vars.HormonicsI1[i]) * 0.9f + Osc_Vars.HormonicsI1[i];
-                    if (i != 1) THD_total += (Osc_Vars.HormonicsI1[i]) * (Osc_Vars.HormonicsI1[i]);
-                    if (checkBoxDebug.Checked) chart1.Series[5].Points.AddXY(i * 128, Osc_Vars.HormonicsI1[i]);
+                    Osc_Vars.HarmonicsI1[i] = (FreqSpectrumF[i] - Osc_Vars.HarmonicsI1[i]) * 0.9f + Osc_Vars.HarmonicsI1[i];
+                    if (i != 1) THD_total += (Osc_Vars.HarmonicsI1[i]) * (Osc_Vars.HarmonicsI1[i]);
+                    if (checkBoxDebug.Checked) chart1.Series[5].Points.AddXY(i * 128, Osc_Vars.HarmonicsI1[i]);
                 }
                 error_code = 1009;
                 sayi3 = Math.Sqrt(THD_total);
 
                 THD[ch] = sayi3 * 100;
-                Osc_Vars.THD[ch] = (THD[ch]) / (Osc_Vars.HormonicsI1[1] + 0.00000001);
+                Osc_Vars.THD[ch] = (THD[ch]) / (Osc_Vars.HarmonicsI1[1] + 0.00000001);
                 error_code = 1010;
 
             }
@@ -486,16 +486,16 @@ namespace PC_Scope
                 if (checkBoxDebug.Checked) chart1.Series[6].Points.Clear();
                 for (i = 0; i < length / 4; i++)
                 {
-                    Osc_Vars.HormonicsV2[i] = (FreqSpectrumF[i] - Osc_Vars.HormonicsV2[i]) * 0.9f + Osc_Vars.HormonicsV2[i];
-                    if (i != 1) THD_total += (Osc_Vars.HormonicsV2[i]) * (Osc_Vars.HormonicsV2[i]);
-                    if (checkBoxDebug.Checked) chart1.Series[6].Points.AddXY(i * 128, Osc_Vars.HormonicsV2[i]);
+                    Osc_Vars.HarmonicsV2[i] = (FreqSpectrumF[i] - Osc_Vars.HarmonicsV2[i]) * 0.9f + Osc_Vars.HarmonicsV2[i];
+                    if (i != 1) THD_total += (Osc_Vars.HarmonicsV2[i]) * (Osc_Vars.HarmonicsV2[i]);
+                    if (checkBoxDebug.Checked) chart1.Series[6].Points.AddXY(i * 128, Osc_Vars.HarmonicsV2[i]);
                 }
                 error_code = 1011;
                 sayi3 = Math.Sqrt(THD_total);
 
                 THD[ch] = sayi3 * 100;
 
-                Osc_Vars.THD[ch] = (THD[ch]) / (Osc_Vars.HormonicsV2[1] + 0.00000001);
+                Osc_Vars.THD[ch] = (THD[ch]) / (Osc_Vars.HarmonicsV2[1] + 0.00000001);
                 error_code = 1012;
             }
             else if (ch == 3)
@@ -503,9 +503,9 @@ namespace PC_Scope
                 if (checkBoxDebug.Checked) chart1.Series[7].Points.Clear();
                 for (i = 0; i < length / 4; i++)
                 {
-                    Osc_Vars.HormonicsI2[i] = (FreqSpectrumF[i] - Osc_Vars.HormonicsI2[i]) * 0.9f + Osc_Vars.HormonicsI2[i];
-                    if (i != 1) THD_total += (Osc_Vars.HormonicsI2[i]) * (Osc_Vars.HormonicsI2[i]);
-                    if (checkBoxDebug.Checked) chart1.Series[7].Points.AddXY(i * 128, Osc_Vars.HormonicsI2[i]);
+                    Osc_Vars.HarmonicsI2[i] = (FreqSpectrumF[i] - Osc_Vars.HarmonicsI2[i]) * 0.9f + Osc_Vars.HarmonicsI2[i];
+                    if (i != 1) THD_total += (Osc_Vars.HarmonicsI2[i]) * (Osc_Vars.HarmonicsI2[i]);
+                    if (checkBoxDebug.Checked) chart1.Series[7].Points.AddXY(i * 128, Osc_Vars.HarmonicsI2[i]);
                 }
                 error_code = 1013;
                 sayi3 = Math.Sqrt(THD_total);
@@ -513,7 +513,7 @@ namespace PC_Scope
 
                 THD[ch] = sayi3 * 100;
 
-                Osc_Vars.THD[ch] = (THD[ch]) / (Osc_Vars.HormonicsI2[1] + 0.00000001);
+                Osc_Vars.THD[ch] = (THD[ch]) / (Osc_Vars.HarmonicsI2[1] + 0.00000001);
                 error_code = 1014;
             }
 

@@ -14,10 +14,10 @@ namespace PC_Scope
         public static int[] Vmin = new int[4];
         public static int[] Vmax = new int[4];
         public static double[] THD = new double[4];
-        public static double[] HormonicsV1 = new double[32];
-        public static double[] HormonicsI1 = new double[32];
-        public static double[] HormonicsV2 = new double[32];
-        public static double[] HormonicsI2 = new double[32];
+        public static double[] HarmonicsV1 = new double[32];
+        public static double[] HarmonicsI1 = new double[32];
+        public static double[] HarmonicsV2 = new double[32];
+        public static double[] HarmonicsI2 = new double[32];
 
         // Per channel: RMS in counts about 2048, and the results in uF, kOhm, mH and radians.
         public static double[] Vrms = new double[2];
