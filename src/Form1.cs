@@ -22,7 +22,7 @@ namespace PC_Scope
         private int length = 128;
         private double df = Math.PI / 180;
         private double[] THD = new double[4];
-        private double THD_total, sayi3;
+        private double THD_total;
         private int adc1, error_code, selectedIndex, xCoor, yCoor;
 
         public Form1()
@@ -454,9 +454,7 @@ namespace PC_Scope
                     if (checkBoxDebug.Checked) chart1.Series[4].Points.AddXY(i * 128, Osc_Vars.HarmonicsV1[i]);
                 }
                 error_code = 1006;
-                sayi3 = Math.Sqrt(THD_total);
-
-                THD[ch] = sayi3 * 100;
+                THD[ch] = Math.Sqrt(THD_total) * 100;
                 error_code = 1007;
                 // The result is a percentage: sqrt(sum of squares) * 100 / bin 1. Here the
                 // division is skipped when bin 1 is zero. The other channels avoid the zero divide
@@ -474,9 +472,7 @@ namespace PC_Scope
                     if (checkBoxDebug.Checked) chart1.Series[5].Points.AddXY(i * 128, Osc_Vars.HarmonicsI1[i]);
                 }
                 error_code = 1009;
-                sayi3 = Math.Sqrt(THD_total);
-
-                THD[ch] = sayi3 * 100;
+                THD[ch] = Math.Sqrt(THD_total) * 100;
                 Osc_Vars.THD[ch] = (THD[ch]) / (Osc_Vars.HarmonicsI1[1] + 0.00000001);
                 error_code = 1010;
 
@@ -491,9 +487,7 @@ namespace PC_Scope
                     if (checkBoxDebug.Checked) chart1.Series[6].Points.AddXY(i * 128, Osc_Vars.HarmonicsV2[i]);
                 }
                 error_code = 1011;
-                sayi3 = Math.Sqrt(THD_total);
-
-                THD[ch] = sayi3 * 100;
+                THD[ch] = Math.Sqrt(THD_total) * 100;
 
                 Osc_Vars.THD[ch] = (THD[ch]) / (Osc_Vars.HarmonicsV2[1] + 0.00000001);
                 error_code = 1012;
@@ -508,10 +502,7 @@ namespace PC_Scope
                     if (checkBoxDebug.Checked) chart1.Series[7].Points.AddXY(i * 128, Osc_Vars.HarmonicsI2[i]);
                 }
                 error_code = 1013;
-                sayi3 = Math.Sqrt(THD_total);
-
-
-                THD[ch] = sayi3 * 100;
+                THD[ch] = Math.Sqrt(THD_total) * 100;
 
                 Osc_Vars.THD[ch] = (THD[ch]) / (Osc_Vars.HarmonicsI2[1] + 0.00000001);
                 error_code = 1014;
