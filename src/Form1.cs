@@ -916,12 +916,12 @@ namespace PC_Scope
                 byte freq, vdiv, rs;
                 for (int i = 0; i < 512; i++)
                 {
-                    Osc_Vars.CH21_Val[i] = Convert.ToInt16(richTextBox1.Lines[i + 0]);
+                    Osc_Vars.CH21_Val[i] = Convert.ToInt16(richTextBox1.Lines[i]);
                 }
 
                 for (int i = 512; i < 1024; i++)
                 {
-                    Osc_Vars.CH22_Val[i - 512] = Convert.ToInt16(richTextBox1.Lines[i + 0]);
+                    Osc_Vars.CH22_Val[i - 512] = Convert.ToInt16(richTextBox1.Lines[i]);
                 }
 
                 vdiv = Convert.ToByte(richTextBox1.Lines[1024]);
@@ -961,7 +961,7 @@ namespace PC_Scope
                     chart1.Series[1].Points.AddXY(Osc_Vars.CH21_Val[i], Osc_Vars.CH22_Val[i]);
                 }
 
-                frm.draw_marker(Convert.ToInt32(xCoor), Convert.ToInt32(yCoor));
+                frm.draw_marker(xCoor, yCoor);
                 frm.UpdateZoomedImage(xCoor, yCoor);
             }
             catch (Exception)
