@@ -764,7 +764,7 @@ namespace PC_Scope
                 {
                     label25.Text = openFileDialog1.FileName;
 
-                    var firstA = File.ReadAllLines(openFileDialog1.FileName.Trim());
+                    var fileLines = File.ReadAllLines(openFileDialog1.FileName.Trim());
                     listView2.Items.Clear();
                     frm.clear_point_list();
                     // A .uce file is a list of 1031-line records. The first line is the point
@@ -772,17 +772,17 @@ namespace PC_Scope
                     // come volt/div, frequency, range, marker X and marker Y. The last line of
                     // each record is empty. A short final record throws, and the warning below is
                     // shown.
-                    for (int j = 0; j < firstA.Length; j += 1031)
+                    for (int j = 0; j < fileLines.Length; j += 1031)
                     {
                         textBox2.Clear();
                         for (int k = 1; k < 1030; k++)
                         {
-                            textBox2.Text += firstA[k + j];
+                            textBox2.Text += fileLines[k + j];
                             textBox2.Text += "\n";
                             // At k == 1028 this line is marker X and the next line is marker Y.
-                            if (k == 1028) frm.add_all_marker(firstA[k + j], firstA[k + j + 1]);
+                            if (k == 1028) frm.add_all_marker(fileLines[k + j], fileLines[k + j + 1]);
                         }
-                        listView2.Items.Add(new ListViewItem(new[] { firstA[j], textBox2.Text }));
+                        listView2.Items.Add(new ListViewItem(new[] { fileLines[j], textBox2.Text }));
                     }
                 }
             }
